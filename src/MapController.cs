@@ -385,8 +385,9 @@ public class MapController : MonoBehaviour
             {
                 if (item.gameObject.name == citiesRef.city[i].name)
                 {
+                    map.citiTransforms.Remove(item);
                     map.citiTransforms.Insert(i, item);
-                    map.citiTransforms.RemoveAt(map.citiTransforms.Count - 1);
+                    break;
                 }
             }
         }
@@ -564,6 +565,7 @@ public class MapController : MonoBehaviour
                         dic.Add(item, step);
                         if (item == to)
                         {
+                            addCities.Clear();
                             i = buffer.Count();
                             buffer.Clear();
                             break;
