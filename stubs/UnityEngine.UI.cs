@@ -45,8 +45,5 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Behaviour
-    {
-        public string text;
-    }
+    public class InputField : Behaviour { }
 }

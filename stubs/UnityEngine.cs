@@ -31,7 +31,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => a ? ReferenceEquals(a, b) : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null);
 
@@ -231,7 +230,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero => new Vector3(0, 0);
         public static Vector3 up => new Vector3(0, 1);
         public static Vector3 left => new Vector3(-1, 0);
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -269,8 +267,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-        public static void InitState(int seed) => random = new System.Random(seed);
+        static readonly System.Random random = new System.Random();
         public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
     }
 
@@ -283,7 +280,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get; set; }
+        /// <summary>There is no pointer here: clicks come whole from Engine.Click, so it stays put.</summary>
+        public static Vector3 mousePosition { get; }
     }
 
     public static class Debug
@@ -451,7 +449,7 @@ namespace UnityEngine
 
         static IEnumerable<FieldInfo> Fields(Type type)
         {
-            for (Type t = type; t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     yield return f;
         }
