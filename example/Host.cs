@@ -99,9 +99,11 @@ public static class Host
             parts.Add("\"" + text.text + "\"");
         if (go.GetComponent<Graphic>() is Graphic graphic && !graphic.color.Equals(Color.white))
             parts.Add("color " + graphic.color);
-        if (go.GetComponent<Image>() is Image image)
-            parts.Add(((image.sprite ? "[" + image.sprite.name + "] " : "") + (image.fillAmount < 1 ? "fill " + image.fillAmount.ToString("0.00") : "")).Trim());
-        parts.RemoveAll(string.IsNullOrEmpty);
+        Image image = go.GetComponent<Image>();
+        if (image && image.sprite)
+            parts.Add("[" + image.sprite.name + "]");
+        if (image && image.fillAmount < 1)
+            parts.Add("fill " + image.fillAmount.ToString("0.00"));
         if (go.GetComponent<SpriteRenderer>() is SpriteRenderer renderer)
             parts.Add("[" + renderer.sprite?.name + "] at " + go.transform.position);
         if (go.GetComponent<Slider>() is Slider slider)
