@@ -160,14 +160,14 @@ public class GameManager : BaseSceneManager
             Time.timeScale = 0; //Заморозка времени
             // Time freezes in every mode, but the pause popup appears only in SinglePlay.
             PopupPause.SetActive(gameType == GameType.SinglePlay);
-            SoundManager.PlayMusic(gameMusic);
+            SoundManager.StopAllMusic();
             GBNHZshow.Instance.Show("pause");
         }
         else
         {
             Time.timeScale = 1; //Разморозка времени
             PopupPause.SetActive(false);
-            SoundManager.StopAllMusic();
+            SoundManager.PlayMusic(gameMusic);
         }
     }
 
@@ -180,7 +180,7 @@ public class GameManager : BaseSceneManager
         {
             t.text = endScores.ToString();
         }
-        GBNHZshow.Instance.Show("lose");
+        GBNHZshow.Instance.Show("win");
         GetComponent<AudioSource>().clip = winSound;
         GetComponent<AudioSource>().Play();
         PopupWin.SetActive(true);

@@ -299,7 +299,7 @@ public class MapController : MonoBehaviour
             {
                 drugController.AddDrug(city.makeDrug, SaveManager.Instance.timeData.drugForDay);
                 Instantiate(infoText, city.transform.position + Vector3.up * 2,
-                  Quaternion.identity).SetDrugToShow(city.makeDrug, 1);
+                  Quaternion.identity).SetDrugToShow(city.makeDrug, SaveManager.Instance.timeData.drugForDay);
             }
         }
     }

@@ -221,11 +221,15 @@ public class PlayTests : GameTest
         NewGame();
         var log = new System.IO.StringWriter();
         System.Console.SetOut(log);
+        AudioSource music = GameObject.Find("SoundManager").GetComponent<AudioSource>();
         Run("press Pause", "press MoreGames", "press Rate");
         Assert.Equal(0, Time.timeScale);
+        Assert.False(music.isPlaying);
         Assert.Contains("Tap More Games PW", log.ToString());
         Assert.Contains("Tap Rate Game PW", log.ToString());
-        Run("press Resume", "press BoosterTutor");
+        Run("press Resume");
+        Assert.True(music.isPlaying);
+        Run("press BoosterTutor");
         Assert.True(Shown("BoosterTutorPopup") && !Shown("PausePopup"));
         Assert.Equal(0, Time.timeScale);
         Run("press CloseBoosterTutor", "press Sound", "press OpenMap");
