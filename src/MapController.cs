@@ -445,12 +445,12 @@ public class MapController : MonoBehaviour
 
 
     #region callBack
-    void MouseDown(ActiveMapElement road)
+    void MouseDown(ActiveMapElement mapElem)
     {
         // Clicks are ignored while any popup is open, so the map cannot be used behind a window.
         if (!openAnyWindow())
         {
-            clickedElem = road;
+            clickedElem = mapElem;
             clickedPos = Input.mousePosition;
         }
 
