@@ -339,7 +339,7 @@ public class MapController : MonoBehaviour
             cities.Add(city);
         }
         // Null when no city is saved as Base, which happens until the player picks one.
-        baseCity = cities.FirstOrDefault((City p) => p.type == CityTipe.Base);
+        baseCity = cities.FirstOrDefault(p => p.type == CityTipe.Base);
 
     }
 
@@ -406,10 +406,7 @@ public class MapController : MonoBehaviour
             {
                 roadState[i, item] = 1;
             }
-            {
-                CityParam cityParam = new CityParam();
-                data.cities.Add(cityParam);
-            }
+            data.cities.Add(new CityParam());
         }
         data.roads = roadState;
         data.raund = 0;
@@ -566,7 +563,7 @@ public class MapController : MonoBehaviour
                         if (item == to)
                         {
                             addCities.Clear();
-                            i = buffer.Count();
+                            i = buffer.Count;
                             buffer.Clear();
                             break;
                         }
@@ -575,7 +572,7 @@ public class MapController : MonoBehaviour
                 }
             }
             buffer.Clear();
-            buffer = addCities.Where(p => true).ToList();
+            buffer = addCities.ToList();
             addCities.Clear();
         }
         if (dic.ContainsKey(to))
@@ -647,7 +644,7 @@ public class MapController : MonoBehaviour
                     planeCost.text = SaveManager.Instance.costData.plane.ToString();
 
                     bool wayFaund = false;
-                    way = FindWayCitytoCity(baseCity, (City)clickedElem, out wayFaund);
+                    way = FindWayCitytoCity(baseCity, city, out wayFaund);
                     buttonSendByCar.SetActive(wayFaund);
                     magageBuildCar.SetActive(!wayFaund);
                     for (int i = 0; i < sendDrudCount.Length; i++)

@@ -96,7 +96,7 @@ public class WindowScriptFabric : MonoBehaviour
 			fabricOldBackImage.color = newFade;
 			yield return 0;
 		}
-		fabricOldImage.color = new Color(1, 1, 1, 0); ;
+		fabricOldImage.color = new Color(1, 1, 1, 0);
 		fabricOldBackImage.color = new Color(1, 1, 1, 0);
 		fadeCoroutine = null;
 	}
