@@ -146,7 +146,7 @@ public class MapController : MonoBehaviour
         }
         foreach (var item in imageSend)
         {
-            item.color = CountSelect <= 0 ? new Color(1, 1, 1, 0.5f) : new Color(1, 1, 1, 1);
+            item.color = CountSelect <= 0 ? new Color(1, 1, 1, 0.5f) : Color.white;
         }
     }
     #endregion SendDrug
@@ -270,7 +270,7 @@ public class MapController : MonoBehaviour
         // Shows the days left. It turns red when 5 or fewer remain.
         textDay.text = (30 - dayCount).ToString();
         if (30 - dayCount < 6)
-            textDay.color = new Color(1, 0, 0, 1);
+            textDay.color = Color.red;
         Time.timeScale = 1;
         timerDay = dayLenght;
         drugTime = timerDay / 2;
